@@ -1,0 +1,10 @@
+namespace GoogleMobileAds.Api
+{
+    // Enum for supported genders for GoogleMobileAds.Api.AdRequest.
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female,
+    }
+}
