@@ -227,35 +227,28 @@ public class Engine
 		output.WriteLine ("unknown: " + line);
 	}
 
-	// The value of the scene's public field of that name, or null.
+	// The scene's behaviour with a public field of that name, or null.
+	MonoBehaviour Owner (string field)
+	{
+		return Behaviours ().Find (behaviour => behaviour.GetType ().GetField (field) != null);
+	}
+
 	object Field (string name)
 	{
-		foreach (MonoBehaviour behaviour in Behaviours ()) {
-			FieldInfo field = behaviour.GetType ().GetField (name);
-			if (field != null) {
-				return field.GetValue (behaviour);
-			}
-		}
-		return null;
+		MonoBehaviour owner = Owner (name);
+		return owner.GetType ().GetField (name).GetValue (owner);
 	}
 
 	// Presses the button in field m_pkButton_NAME (the Nth of an array) while it is active and
 	// enabled, by calling the handler that its OnClick names.
 	void Click (string name, int number)
 	{
-		foreach (MonoBehaviour behaviour in Behaviours ()) {
-			FieldInfo field = behaviour.GetType ().GetField ("m_pkButton_" + name);
-			if (field == null) {
-				continue;
-			}
-			Button button = number > 0 ? ((Button[])field.GetValue (behaviour)) [number - 1] : (Button)field.GetValue (behaviour);
-			if (button.enabled && button.gameObject.activeInHierarchy) {
-				Call (behaviour, "Button" + name.Replace ("_", "") + "OnClick", number > 0 ? new object[] { number } : new object[0]);
-				EndFrame ();
-			}
-			return;
+		object field = Field ("m_pkButton_" + name);
+		Button button = number > 0 ? ((Button[])field) [number - 1] : (Button)field;
+		if (button.enabled && button.gameObject.activeInHierarchy) {
+			Call (Owner ("m_pkButton_" + name), "Button" + name.Replace ("_", "") + "OnClick", number > 0 ? new object[] { number } : new object[0]);
+			EndFrame ();
 		}
-		throw new ArgumentException (name);
 	}
 
 	// What the screen shows.
