@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 /// <summary>
 /// Stage select screen: lists stages with medal markers, shows the chosen stage's cut lines and
@@ -57,15 +58,15 @@ public class stage_select : MonoBehaviour
 				m_pkButton_Stage [ii].transform.GetChild (1).gameObject.SetActive (false);
 				m_pkButton_Stage [ii].transform.GetChild (2).gameObject.SetActive (false);
 				m_pkButton_Stage [ii].transform.GetChild (3).gameObject.SetActive (false);
-			} else if (0f < float.Parse (m_psBestTime [ii]) && float.Parse (m_psBestTime [ii]) <= float.Parse (m_psCutLineGold [ii])) {
+			} else if (0f < float.Parse (m_psBestTime [ii]) && float.Parse (m_psBestTime [ii]) <= float.Parse (m_psCutLineGold [ii], CultureInfo.InvariantCulture)) {
 				m_pkButton_Stage [ii].transform.GetChild (1).gameObject.SetActive (true);
 				m_pkButton_Stage [ii].transform.GetChild (2).gameObject.SetActive (true);
 				m_pkButton_Stage [ii].transform.GetChild (3).gameObject.SetActive (true);
-			} else if (float.Parse (m_psCutLineGold [ii]) < float.Parse (m_psBestTime [ii]) && float.Parse (m_psBestTime [ii]) <= float.Parse (m_psCutLineSilver [ii])) {
+			} else if (float.Parse (m_psCutLineGold [ii], CultureInfo.InvariantCulture) < float.Parse (m_psBestTime [ii]) && float.Parse (m_psBestTime [ii]) <= float.Parse (m_psCutLineSilver [ii], CultureInfo.InvariantCulture)) {
 				m_pkButton_Stage [ii].transform.GetChild (1).gameObject.SetActive (true);
 				m_pkButton_Stage [ii].transform.GetChild (2).gameObject.SetActive (true);
 				m_pkButton_Stage [ii].transform.GetChild (3).gameObject.SetActive (false);
-			} else if (float.Parse (m_psCutLineSilver [ii]) < float.Parse (m_psBestTime [ii]) && float.Parse (m_psBestTime [ii]) <= float.Parse (m_psCutLineBronze [ii])) {
+			} else if (float.Parse (m_psCutLineSilver [ii], CultureInfo.InvariantCulture) < float.Parse (m_psBestTime [ii]) && float.Parse (m_psBestTime [ii]) <= float.Parse (m_psCutLineBronze [ii], CultureInfo.InvariantCulture)) {
 				m_pkButton_Stage [ii].transform.GetChild (1).gameObject.SetActive (true);
 				m_pkButton_Stage [ii].transform.GetChild (2).gameObject.SetActive (false);
 				m_pkButton_Stage [ii].transform.GetChild (3).gameObject.SetActive (false);

@@ -1,4 +1,5 @@
 // Each job of the game, played from the start with typed actions, then the rules the jobs rest on.
+using System.Globalization;
 using System.IO;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -89,9 +90,17 @@ public class GameTests
 	public void StageSelectShowsMedalsFromBestTimes ()
 	{
 		PlayerPrefs.SetFloat ("BEST_TIME_STAGE1", 6f);
+		PlayerPrefs.SetFloat ("BEST_TIME_STAGE2", 9.5f);
+		// A device whose locale writes 9,5 for nine and a half and 8.000 for eight thousand.
+		CultureInfo device = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone ();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
 		Do ("click Start");
+		CultureInfo.CurrentCulture = device;
 		Assert.True (title.banner_admob.shown);
 		Assert.Equal ("123", Medals (1));
+		Assert.Equal ("12", Medals (2));
 		Assert.False (Shown ("m_pkImageLoading"));
 	}
 
