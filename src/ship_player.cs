@@ -363,13 +363,13 @@ public class ship_player : MonoBehaviour
 			}
 		} else {
 			if (m_pkSlider_L.value < 0f) {
-				float fScale = 0.07f * (((m_pkSlider_L.value * -1f) / 6f) * 100);
+				float fScale = 0.07f * ((m_pkSlider_L.value / BOOSTER_MAX_FL) * 100);
 				transform.GetChild(0).GetChild(0).localScale = new Vector3 ( fScale, fScale, transform.GetChild(0).GetChild(0).localScale.z);
 				transform.GetChild(0).GetChild(0).GetComponent<Renderer> ().enabled = true;
 				transform.GetChild(0).GetChild(1).GetComponent<Renderer> ().enabled = false;
 				
 			} else if (m_pkSlider_L.value > 0f) {
-				float fScale = 0.07f * ((m_pkSlider_L.value / 6f) * 100);
+				float fScale = 0.07f * ((m_pkSlider_L.value / BOOSTER_MAX_RL) * 100);
 				transform.GetChild(0).GetChild(1).localScale = new Vector3 ( fScale, fScale, transform.GetChild(0).GetChild(1).localScale.z);
 				transform.GetChild(0).GetChild(0).GetComponent<Renderer> ().enabled = false;
 				transform.GetChild(0).GetChild(1).GetComponent<Renderer> ().enabled = true;
@@ -381,13 +381,13 @@ public class ship_player : MonoBehaviour
 			
 			
 			if (m_pkSlider_R.value < 0f) {
-				float fScale = 0.07f * (((m_pkSlider_R.value * -1f) / 6f) * 100);
+				float fScale = 0.07f * ((m_pkSlider_R.value / BOOSTER_MAX_FR) * 100);
 				transform.GetChild(1).GetChild(0).localScale = new Vector3 ( fScale, fScale, transform.GetChild(1).GetChild(0).localScale.z);
 				transform.GetChild(1).GetChild(0).GetComponent<Renderer> ().enabled = true;
 				transform.GetChild(1).GetChild(1).GetComponent<Renderer> ().enabled = false;
 				
 			} else if (m_pkSlider_R.value > 0f) {
-				float fScale = 0.07f * ((m_pkSlider_R.value / 6f) * 100);
+				float fScale = 0.07f * ((m_pkSlider_R.value / BOOSTER_MAX_RR) * 100);
 				transform.GetChild(1).GetChild(1).localScale = new Vector3 ( fScale, fScale, transform.GetChild(1).GetChild(1).localScale.z);
 				transform.GetChild(1).GetChild(0).GetComponent<Renderer> ().enabled = false;
 				transform.GetChild(1).GetChild(1).GetComponent<Renderer> ().enabled = true;
